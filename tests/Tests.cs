@@ -126,6 +126,7 @@ public class Tests {
     Assert.Contains("joystick_1 at (-5.00, -102.00, -0.10)", o);
     Assert.True(Control.x1 == 0 && Control.y1 == 0);
     Assert.EndsWith("player (0.00, 0.00, -1.50)\n", Run("Game", "drag joystick_11 0 -1.2 10"));
+    Assert.DoesNotContain("Exception", Run("Game", "drag joystick_11 0 -3 3"));
   }
 
   [Fact]

@@ -80,7 +80,7 @@ public class Control : MonoBehaviour {
         if(touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled){
           RaycastHit hit;
           Ray ray = GUICam.ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, -100));
-          Physics.Raycast(ray, out hit);
+          if(!Physics.Raycast(ray, out hit)) continue;
           if(hit.collider.name == "joystick_11"){
             x1 = Mathf.Clamp( hit.point.x +5, -0.75f, 0.75f);
             y1 = Mathf.Clamp( hit.point.y+102, -0.75f, 0.75f);
