@@ -14,12 +14,12 @@ public class Hide : MonoBehaviour {
 
 	void Update () {
     
-    float distanceAwayZ = 0;
+    float distance = 0;
     
     if(target != null){
       for (int i =0; i< Obj.Length; i++){
-        distanceAwayZ = Vector3.Distance(target.transform.position, Obj[i].gameObject.transform.position);
-        if(distanceAwayZ > distanceMin)
+        distance = Vector3.Distance(target.transform.position, Obj[i].gameObject.transform.position);
+        if(distance > distanceMin)
         {
           Obj[i].gameObject.SetActive(false);
         } else {

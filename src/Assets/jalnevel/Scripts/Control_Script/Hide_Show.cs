@@ -23,11 +23,11 @@ public class Hide_Show : MonoBehaviour {
 	}
 	
 	void Update () {
-    float distanceAwayZ = 0;
+    float distance = 0;
     
     if(target != null){
-      distanceAwayZ = Vector3.Distance(target.transform.position, transform.position);
-      if(distanceAwayZ < distanceMin)
+      distance = Vector3.Distance(target.transform.position, transform.position);
+      if(distance < distanceMin)
       {
         if(!activ){
           
