@@ -68,7 +68,6 @@ namespace UnityEngine {
       AddComponent<Transform>();
       Engine.objects.Add(this);
     }
-    public GameObject gameObject => this;
     public Transform transform => (Transform)parts[0];
     public Renderer renderer => GetComponent<Renderer>();
     public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);

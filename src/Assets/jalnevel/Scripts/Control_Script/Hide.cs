@@ -18,18 +18,18 @@ public class Hide : MonoBehaviour {
     
     if(target != null){
       for (int i =0; i< Obj.Length; i++){
-        distance = Vector3.Distance(target.transform.position, Obj[i].gameObject.transform.position);
+        distance = Vector3.Distance(target.transform.position, Obj[i].transform.position);
         if(distance > distanceMin)
         {
-          Obj[i].gameObject.SetActive(false);
+          Obj[i].SetActive(false);
         } else {
-          Obj[i].gameObject.SetActive(true);
+          Obj[i].SetActive(true);
         }
       }
     } else {
       target = GameObject.Find("PLAYER");
       for (int i =0; i< Obj.Length; i++){
-        Obj[i].gameObject.SetActive(false);
+        Obj[i].SetActive(false);
       }
     }
   }

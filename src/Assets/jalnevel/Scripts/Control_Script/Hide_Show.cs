@@ -42,14 +42,14 @@ public class Hide_Show : MonoBehaviour {
             
             loadInst = true;
           } else {
-            inst.gameObject.SetActive(true);
+            inst.SetActive(true);
           }
           
           activ = true;
         }
       } else {
         if(activ){
-          inst.gameObject.SetActive(false);
+          inst.SetActive(false);
           activ = false;
         }
       }

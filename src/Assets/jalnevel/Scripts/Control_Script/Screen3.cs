@@ -14,7 +14,7 @@ public class Screen3 : MonoBehaviour {
     
     gm = GameObject.Find("Music_play");
     if(gm != null){
-      Destroy(gm.gameObject);
+      Destroy(gm);
       gm = null;
     }
     
